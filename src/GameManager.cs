@@ -139,9 +139,14 @@ public class GameManager : MonoBehaviour {
     public void EnemyDie(int moneyGet) {
         money += moneyGet;
         txtMoney.text = money.ToString();
-		// The dying enemy still carries its tag, so a count of 1 means it was the last one alive.
-		int length = GameObject.FindGameObjectsWithTag("enemy").Length;
-		if(length == 1)
+		// Bodies keep their tag for 2 s, so only enemies with hit points left count; the dying one
+		// has none.
+		int length = 0;
+		foreach(GameObject go in GameObject.FindGameObjectsWithTag("enemy"))
+		{
+			if(go.GetComponent<Enemy>().hp2 > 0) length++;
+		}
+		if(length == 0)
 		{
 			GameWin();
 		}
