@@ -107,23 +107,14 @@ public static class Program {
 		// Prefabs under an inactive holder are neither updated nor found.
 		GameObject prefabs = Child("Prefabs", root);
 		prefabs.SetActive(false);
-		GameObject enemy = Child("Enemy", prefabs);
-		enemy.tag = "enemy";
-		enemy.AddComponent<tk2dSpriteAnimator>();
-		enemy.AddComponent<Enemy>();
-		GameObject friend = Child("Friend", prefabs);
-		friend.AddComponent<tk2dSpriteAnimator>();
-		friend.AddComponent<Friend>();
+		Animated<Enemy>("Enemy", prefabs).tag = "enemy";
+		Animated<Friend>("Friend", prefabs);
 		Child("Bullet", prefabs).AddComponent<Bullet>();
 		Child("Catapult", prefabs).AddComponent<Catapult>();
 		Child("Dumbbell", prefabs).AddComponent<Dumbbell>();
-		GameObject slipper = Child("Slipper", prefabs), craker = Child("Craker", prefabs), fireBottle = Child("FireBottle", prefabs);
-		slipper.AddComponent<tk2dSpriteAnimator>();
-		slipper.AddComponent<Slipper>();
-		craker.AddComponent<tk2dSpriteAnimator>();
-		craker.AddComponent<Craker>();
-		fireBottle.AddComponent<tk2dSpriteAnimator>();
-		fireBottle.AddComponent<FireBottle>();
+		Animated<Slipper>("Slipper", prefabs);
+		Animated<Craker>("Craker", prefabs);
+		Animated<FireBottle>("FireBottle", prefabs);
 		GameObject cycle = Button("Cycle", prefabs);
 		cycle.AddComponent<TweenAlpha>();
 		cycle.AddComponent<TweenScale>();
@@ -154,6 +145,14 @@ public static class Program {
 	static GameObject Button(string name, GameObject parent) {
 		GameObject go = Child(name, parent);
 		go.AddComponent<UISprite>();
+		return go;
+	}
+
+	/// <summary>An object whose script plays 2D Toolkit animations.</summary>
+	static GameObject Animated<T>(string name, GameObject parent) where T : Component, new() {
+		GameObject go = Child(name, parent);
+		go.AddComponent<tk2dSpriteAnimator>();
+		go.AddComponent<T>();
 		return go;
 	}
 
@@ -193,14 +192,6 @@ public static class Program {
 		for (int i = (int)Math.Round(seconds / Frame); i > 0; i--) Engine.RunFrame(Frame);
 	}
 
-	public static int EnemiesAlive() {
-		int alive = 0;
-		foreach (GameObject go in GameObject.FindGameObjectsWithTag("enemy")) {
-			if (go.GetComponent<Enemy>().hp2 > 0) alive++;
-		}
-		return alive;
-	}
-
 	/// <summary>The pages and panels shown, the labels and the enemies alive.</summary>
 	public static string Status() {
 		List<string> parts = new List<string>();
@@ -211,7 +202,7 @@ public static class Program {
 		if (OnScreen(upgrade.gameObject)) {
 			parts.Add("level " + upgrade.currLv.text + " power " + upgrade.currPow.text + " next " + upgrade.nextPow.text + " cost " + upgrade.cost.text);
 		}
-		parts.Add("hp " + gm.txtHp.text + " money " + gm.txtMoney.text + " enemies " + EnemiesAlive());
+		parts.Add("hp " + gm.txtHp.text + " money " + gm.txtMoney.text + " enemies " + GameManager.EnemiesAlive());
 		return string.Join(" | ", parts);
 	}
 }

@@ -139,18 +139,25 @@ public class GameManager : MonoBehaviour {
     public void EnemyDie(int moneyGet) {
         money += moneyGet;
         txtMoney.text = money.ToString();
-		// Bodies keep their tag for 2 s, so only enemies with hit points left count; the dying one
-		// has none.
-		int length = 0;
-		foreach(GameObject go in GameObject.FindGameObjectsWithTag("enemy"))
-		{
-			if(go.GetComponent<Enemy>().hp2 > 0) length++;
-		}
-		if(length == 0)
+		// The dying enemy has no hit points left, so none alive means it was the last one.
+		if(EnemiesAlive() == 0)
 		{
 			GameWin();
 		}
     }
+
+	/// <summary>
+	/// Bodies keep their tag for 2 s, so only enemies with hit points left count.
+	/// </summary>
+	public static int EnemiesAlive()
+	{
+		int alive = 0;
+		foreach(GameObject go in GameObject.FindGameObjectsWithTag("enemy"))
+		{
+			if(go.GetComponent<Enemy>().hp2 > 0) alive++;
+		}
+		return alive;
+	}
 
     public bool AddFriend(string name) {
         // Placing any helper costs 100.

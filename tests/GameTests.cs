@@ -96,11 +96,11 @@ public class GameTests {
 		Assert.Equal("GamePage | hp 100 money 100 enemies 0", Program.Status());
 		Assert.Contains("bgm Time_machine", sounds.ToString());
 		Program.Wait(1.5f);
-		Assert.Equal(1, Program.EnemiesAlive());
+		Assert.Equal(1, GameManager.EnemiesAlive());
 		Enemy enemy = GameObject.FindGameObjectsWithTag("enemy")[0].GetComponent<Enemy>();
 		Assert.InRange(enemy.transform.localPosition.x, 500, 530);
 		Program.Wait(4);
-		Assert.Equal(2, Program.EnemiesAlive());
+		Assert.Equal(2, GameManager.EnemiesAlive());
 	}
 
 	[Fact]
@@ -260,7 +260,7 @@ public class GameTests {
 		Assert.True(Until(() => wave.num == 1, 2));
 		Assert.Equal(0.95f, wave.interval, 3);
 		Assert.True(Until(() => Program.gm.gameObject.GetComponents<Invoker>().Length == 0, 2));
-		Assert.Equal(3, Program.EnemiesAlive());
+		Assert.Equal(3, GameManager.EnemiesAlive());
 	}
 
 	[Fact]
