@@ -130,7 +130,7 @@ public static class Program {
 		pages.pages = new[] { startPage, levelPage, gamePage };
 		pages.btns = new[] { btnStart, btnBack };
 		pages.levelBtns = stages;
-		shown = new[] { startPage, levelPage, gamePage, callPanel, upPanel, pause.pauseScreen, endObj };
+		shown = new[] { startPage, levelPage, gamePage, callPanel, upPanel, upgrade.stars, pause.pauseScreen, endObj };
 
 		root.SetActive(true);
 		Engine.RunFrame(Frame);

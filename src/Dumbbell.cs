@@ -20,7 +20,7 @@ public class Dumbbell : Attack {
 	{
 		target.Hit(damage);
 		// Offsets the camera by 7 units; CameraShake pulls it back.
-		Camera.main.transform.localPosition = Random.onUnitSphere * 7;
+		Camera.main.transform.localPosition += Random.onUnitSphere * 7;
 		// attack enemys
         GameObject[] gos = GameObject.FindGameObjectsWithTag("enemy");
         foreach (GameObject go in gos) {

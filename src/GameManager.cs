@@ -139,8 +139,14 @@ public class GameManager : MonoBehaviour {
     public void EnemyDie(int moneyGet) {
         money += moneyGet;
         txtMoney.text = money.ToString();
-		// The dying enemy has no hit points left, so none alive means it was the last one.
-		if(EnemiesAlive() == 0)
+		// The dying enemy has no hit points left, so none alive and none left in the waves means
+		// it was the last one.
+		int waiting = 0;
+		foreach(Invoker invoker in gameObject.GetComponents<Invoker>())
+		{
+			waiting += invoker.num;
+		}
+		if(EnemiesAlive() == 0 && waiting == 0)
 		{
 			GameWin();
 		}

@@ -30,10 +30,11 @@ public class UpgradeFriend : MonoBehaviour {
 		// upgrade
 		if(gm.LevelUpFriend())
 		{
+			// Refresh the panel so it shows the new level and the next cost; it hides the stars,
+			// so they are shown after it.
+			Preview();
 			stars.SetActive(true);
 			stars.GetComponent<UISpriteAnimation>().Reset();
-			// Refresh the panel so it shows the new level and the next cost.
-			Preview();
 		}else
 		{
 			SoundManager.PlaySFX("nomaney");

@@ -162,6 +162,14 @@ public class GameTests {
 		Assert.True(Until(() => Program.Status().Contains("end_win"), 60));
 		Assert.DoesNotContain("bigwin", Program.Status());
 
+		// The only enemy on screen dies while the wave still has five to send.
+		Fresh("stage1");
+		Assert.True(Until(() => GameManager.EnemiesAlive() == 1, 5));
+		Enemy first = GameObject.FindGameObjectsWithTag("enemy")[0].GetComponent<Enemy>();
+		Throw("Bullet", first, 20);
+		Assert.True(Until(() => first.hp2 == 0, 2));
+		Assert.DoesNotContain("EndPage", Program.Status());
+
 		Fresh("stage7");
 		Buy("spot1", "gunner");
 		foreach (string[] buy in new[] { new[] { "spot2", "bomber" }, new[] { "spot3", "granny" } }) {
@@ -182,7 +190,7 @@ public class GameTests {
 		Assert.True(Until(() => Money() >= 200, 60));
 		int money = Money();
 		Assert.True(Program.Click("btn_upgrade"));
-		Assert.Contains("level 2 power 15 next 20 cost 300", Program.Status());
+		Assert.Contains("UpgradeFriend | stars | level 2 power 15 next 20 cost 300", Program.Status());
 		Assert.Equal(money - 200, Money());
 		Assert.True(Until(() => Money() >= 200, 60));
 		Assert.True(Money() < 300);
