@@ -79,7 +79,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void A_MenusSwitchPagesWithMusic() {
+	public void MenusSwitchPagesWithMusic() {
 		GameObject.Find("UI").SendMessage("ShowPage", "StartPage");
 		Assert.StartsWith("StartPage |", Program.Status());
 		Assert.True(Program.Click("btn_start"));
@@ -91,7 +91,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void B_LevelStartsAndWavesComeFromTheRight() {
+	public void LevelStartsAndWavesComeFromTheRight() {
 		Fresh("stage1");
 		Assert.Equal("GamePage | hp 100 money 100 enemies 0", Program.Status());
 		Assert.Contains("bgm Time_machine", sounds.ToString());
@@ -104,7 +104,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void C_EnemiesStrikeTheHouseUntilTheLevelIsLost() {
+	public void EnemiesStrikeTheHouseUntilTheLevelIsLost() {
 		Fresh("stage1");
 		Program.Wait(42);
 		int hp = int.Parse(Program.gm.txtHp.text);
@@ -118,7 +118,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void D_BuyingHelpersOnSpots() {
+	public void BuyingHelpersOnSpots() {
 		Fresh("stage1");
 		Assert.True(Program.Click("spot1"));
 		Assert.Contains("CallFriend", Program.Status());
@@ -143,7 +143,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void E_EveryWeaponHitsWithARedNumber() {
+	public void EveryWeaponHitsWithARedNumber() {
 		foreach (string helper in new[] { "gunner", "kid", "granny", "bomber", "lifter", "arsonist" }) {
 			Fresh("stage1");
 			Buy("spot1", helper);
@@ -153,7 +153,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void F_KillsPayAndTheLastOneWins() {
+	public void KillsPayAndTheLastOneWins() {
 		Fresh("stage1");
 		Buy("spot1", "gunner");
 		Assert.True(Until(() => Money() > 0, 30));
@@ -182,7 +182,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G_UpgradeRaisesPowerAndCostsMoreEachLevel() {
+	public void UpgradeRaisesPowerAndCostsMoreEachLevel() {
 		Fresh("stage5");
 		Buy("spot1", "gunner");
 		Assert.True(Program.Click("spot1"));
@@ -200,7 +200,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void H_PauseResumeRestartAndHome() {
+	public void PauseResumeRestartAndHome() {
 		Fresh("stage1");
 		Program.Wait(3);
 		Transform enemy = GameObject.FindGameObjectsWithTag("enemy")[0].transform;
@@ -226,7 +226,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void I_ContinueAndCloseButtons() {
+	public void ContinueAndCloseButtons() {
 		Fresh("stage1");
 		Assert.True(Program.Click("spot1"));
 		Assert.True(Program.Click("btn_close"));
