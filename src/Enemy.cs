@@ -106,15 +106,15 @@ public class Enemy : MonoBehaviour {
     }
 
     void ShowTxt(Color c, string t) {
-        UILabel txtHp = GameObjectPool.Instantiate("txtMoney").GetComponent<UILabel>();
-        txtHp.text = t;
-        txtHp.color = c;
-        txtHp.transform.parent = GameObject.Find("Scene").transform;
+        UILabel txt = GameObjectPool.Instantiate("txtMoney").GetComponent<UILabel>();
+        txt.text = t;
+        txt.color = c;
+        txt.transform.parent = GameObject.Find("Scene").transform;
         // Damage text is placed lower than the money text so the two do not overlap.
         if (c == Color.red) {
-            txtHp.transform.localPosition = transform.localPosition + new Vector3(0, 60, 0);
+            txt.transform.localPosition = transform.localPosition + new Vector3(0, 60, 0);
         } else {
-            txtHp.transform.localPosition = transform.localPosition + new Vector3(0, 75, 0);
+            txt.transform.localPosition = transform.localPosition + new Vector3(0, 75, 0);
         }
     }
 

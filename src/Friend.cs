@@ -33,11 +33,11 @@ public class Friend : MonoBehaviour {
 
     void Attack(Enemy target) {
         // Pool name and component type name are both the weapon string, so they must match.
-        Attack fireBottle = GameObjectPool.Instantiate(weapon).GetComponent(weapon) as Attack;
-        fireBottle.transform.parent = GameObject.Find("Scene").transform;
-        fireBottle.transform.localPosition = transform.localPosition;
-        fireBottle.damage = pow;
-        fireBottle.target = target;
+        Attack attack = GameObjectPool.Instantiate(weapon).GetComponent(weapon) as Attack;
+        attack.transform.parent = GameObject.Find("Scene").transform;
+        attack.transform.localPosition = transform.localPosition;
+        attack.damage = pow;
+        attack.target = target;
         ccd = CD;
         anim.Play("attack");
 		SoundManager.PlaySFX(attackSound);
